@@ -157,9 +157,11 @@ Vector3 pos1 = new Vector3(model.position.x + direction * 0.8f, model.position.y
                     break;
                 case SwipeDirection.left:
                     ShiftTileLeft();
+                    ShowShadowTrail(-1);
                     break;
                 case SwipeDirection.right:
                     ShiftTileRight();
+                    ShowShadowTrail(1);
                     break;
             }
         }
