@@ -81,7 +81,7 @@ public class Scene
         character.transform.position = new Vector3(0, 0.3f, 0);
         character.lookRightEuler = new Vector3(0, 90, 0);
         character.lookLeftEuler = new Vector3(0, -90, 0);
-        character.bounceForce = new Vector2(1, 4);
+        character.bounceForce = new Vector2(1, 5);
         character.playerDieShakePreset = new ShakePreset { name = "PlayerDie" };
         character.bounceSound = new AudioClip { name = "bounce" };
         character.animalSound = new AudioClip { name = "animal" };

@@ -2,8 +2,11 @@ using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.Timeline;
 using System;
+using Com.LuisPedroFonseca.ProCamera2D;
 
 [Serializable]
+[TrackClipType(typeof(PC2DAddOrRemoveCameraTargetClip))]
+[TrackBindingType(typeof(ProCamera2D))]
 public class PC2DAddOrRemoveCameraTargetTrack : TrackAsset
 {
     /// <summary>

@@ -16,6 +16,7 @@ namespace UnityEngine
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Timer> timers = new List<Timer>();
         internal static List<Func<bool>> tweens = new List<Func<bool>>();
+        static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static int steps;
 
@@ -98,15 +99,18 @@ namespace UnityEngine
         /// </summary>
         internal static void Send(Component component, string method, params object[] args)
         {
-            for (Type type = component.GetType(); type != null; type = type.BaseType)
+            var key = (component.GetType(), method, args.Length);
+            MethodInfo found;
+            if (!methods.TryGetValue(key, out found))
             {
-                MethodInfo found = type.GetMethods(declared).FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
-                if (found == null)
-                    continue;
-                try { found.Invoke(component, args); }
-                catch (TargetInvocationException e) { Debug.Log(e.InnerException); }
-                return;
+                for (Type type = key.Item1; type != null && found == null; type = type.BaseType)
+                    found = type.GetMethods(declared).FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
+                methods[key] = found;
             }
+            if (found == null)
+                return;
+            try { found.Invoke(component, args); }
+            catch (TargetInvocationException e) { Debug.Log(e.InnerException); }
         }
 
         internal static void Resume(MonoBehaviour owner, IEnumerator routine)

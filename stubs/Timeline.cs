@@ -132,6 +132,19 @@ namespace UnityEngine.Timeline
 {
     public enum ClipCaps { None = 0 }
 
+    /// <summary>
+    /// The editor's hints for a track: the clips it takes and the object it is bound to.
+    /// </summary>
+    public class TrackClipTypeAttribute : System.Attribute
+    {
+        public TrackClipTypeAttribute(System.Type clipClass) { }
+    }
+
+    public class TrackBindingTypeAttribute : System.Attribute
+    {
+        public TrackBindingTypeAttribute(System.Type type) { }
+    }
+
     public interface ITimelineClipAsset
     {
         ClipCaps clipCaps { get; }
