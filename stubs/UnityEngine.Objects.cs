@@ -146,7 +146,7 @@ namespace UnityEngine
         /// <summary>
         /// The first camera in the scene tagged "MainCamera".
         /// </summary>
-        public static Camera main { get { return Host.objects.Where(o => o.tag == "MainCamera" && Host.Live(o)).Select(o => o.GetComponent<Camera>()).FirstOrDefault(); } }
+        public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.gameObject.tag == "MainCamera"); } }
     }
 
     public class Animator : Behaviour

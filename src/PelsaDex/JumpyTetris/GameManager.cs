@@ -5,8 +5,8 @@ using Billing;
 namespace PelsaDex.JumpyTetris
 {
     /// <summary>
-    /// Runs the game flow. Each public step is what a UI button calls, and each is ignored outside the
-    /// status it belongs to.
+    /// Runs the game flow. The steps that a UI button calls are ignored outside the status they
+    /// belong to.
     /// </summary>
     public class GameManager : MonoBehaviour
     {
