@@ -71,7 +71,7 @@ namespace UnityEngine
             Each("FixedUpdate");
             Physics();
             Each("Update");
-            foreach (Timer timer in Due(t => t.destroy == null).Where(t => Live(t.owner.gameObject) && t.owner.gameObject.activeInHierarchy))
+            foreach (Timer timer in Due(t => t.destroy == null).Where(t => !t.owner.destroyed && Live(t.owner.gameObject) && t.owner.gameObject.activeInHierarchy))
             {
                 if (timer.routine != null)
                     Resume(timer.owner, timer.routine);
