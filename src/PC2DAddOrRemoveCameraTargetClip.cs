@@ -23,11 +23,11 @@ public class PC2DAddOrRemoveCameraTargetClip : PlayableAsset, ITimelineClipAsset
         // Create copies the template, so per-instance values go on the returned behaviour, not on
         // template.
         var playable = ScriptPlayable<PC2DAddOrRemoveCameraTargetBehaviour>.Create(graph, template);
-        PC2DAddOrRemoveCameraTargetBehaviour newTemplate = playable.GetBehaviour();
-        newTemplate.ClipReference = ClipReference;                      
+        PC2DAddOrRemoveCameraTargetBehaviour behaviour = playable.GetBehaviour();
+        behaviour.ClipReference = ClipReference;                      
         
         // Resolved through the graph's resolver; an unbound reference gives null.
-        newTemplate.cameraTarget = cameraTarget.Resolve(graph.GetResolver());           
+        behaviour.cameraTarget = cameraTarget.Resolve(graph.GetResolver());           
 
         return playable;
     }

@@ -64,8 +64,8 @@ namespace PelsaDex.JumpyTetris
 
         public void BuildNewBase()
         {
-            Vector3 spawPos = new Vector3(0, transform.position.y - 1, transform.position.z);
-            DeployableGround dg = Instantiate(deployableGround.gameObject, spawPos, deployableGround.transform.rotation).GetComponent<DeployableGround>();
+            Vector3 spawnPos = new Vector3(0, transform.position.y - 1, transform.position.z);
+            DeployableGround dg = Instantiate(deployableGround.gameObject, spawnPos, deployableGround.transform.rotation).GetComponent<DeployableGround>();
             Destroy(dg);
         }
 

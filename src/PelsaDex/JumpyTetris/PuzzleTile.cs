@@ -20,7 +20,7 @@ public Transform model;
         protected Collider[] colliders;
         protected int orientation;
         protected SpriteRenderer renderer;
-        protected bool hasDown = false;
+        protected bool hasLanded = false;
 public Material transparentMaterial200;
         public Material transparentMaterial150;
         public Material transparentMaterial100;
@@ -45,7 +45,7 @@ public Material transparentMaterial200;
         {
             get
             {
-                return hasDown;
+                return hasLanded;
             }
         }
         // Use this for initialization
@@ -170,13 +170,13 @@ Vector3 pos1 = new Vector3(model.position.x + direction * 0.8f, model.position.y
             if (collision.gameObject.tag == "Tile" || collision.gameObject.tag == "Ground")
             {
                 // Only one landing per brick, so the spawner makes exactly one successor.
-                if (!hasDown)
+                if (!hasLanded)
                 {
                     rb.velocity = Vector2.zero;
                     // Made kinematic so the landed brick stays fixed in the stack.
                     rb.isKinematic = true;
                     brickSpawner.LastBrickTouchGround();
-                    hasDown = true;
+                    hasLanded = true;
 
                     ProCamera2DShake.Instance.Shake(dropCameraShakePreset);
                     SoundManager.PlaySound(dropSound);
