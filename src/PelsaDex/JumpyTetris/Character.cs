@@ -189,10 +189,9 @@ namespace PelsaDex.JumpyTetris
         {
             Side4 side = Side4.top;
             float distance = Vector2.Distance(collision.contacts[0].point, new Vector2(transform.position.x, collider.bounds.max.y));
-            float newDistance = distance;
 
             //determine bottom distance
-            newDistance = Vector2.Distance(collision.contacts[0].point, new Vector2(transform.position.x, collider.bounds.min.y));
+            float newDistance = Vector2.Distance(collision.contacts[0].point, new Vector2(transform.position.x, collider.bounds.min.y));
             if (distance > newDistance)
             {
                 distance = newDistance;
@@ -299,8 +298,6 @@ namespace PelsaDex.JumpyTetris
 
         public void Unpause()
         {
-            rb.constraints = RigidbodyConstraints.None;
-
             rb.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionZ;
             // Applied in the next playing FixedUpdate.
             restoreVelocity = true;

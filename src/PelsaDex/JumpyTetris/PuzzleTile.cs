@@ -89,8 +89,7 @@ public Material transparentMaterial200;
             rb.isKinematic = false;
             rb.velocity = Vector2.down * dropSpeed;
             // Only vertical motion is left, so the brick falls straight down its column.
-            RigidbodyConstraints constraint = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
-            rb.constraints = constraint;
+            rb.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
             onHold = false;
             // Unparented so the spawner's camera follow no longer carries it.
             transform.SetParent(null);
